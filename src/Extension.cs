@@ -295,8 +295,9 @@ public static class Extension
 
         string result = cleanedSql.ToString();
         // Substitution runs after every line is read, so a declaration placed after its use still
-        // applies. Each key is replaced as plain ordinal text.
-        foreach (var kvp in paramMap)
+        // applies. Each key is replaced as plain ordinal text, longer keys first, so @p1 does not
+        // replace the start of @p10.
+        foreach (var kvp in paramMap.OrderByDescending(p => p.Key.Length))
         {
             result = result.Replace(kvp.Key, kvp.Value, StringComparison.Ordinal);
         }

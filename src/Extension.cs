@@ -280,9 +280,9 @@ public static class Extension
                 string[] parts = line.Split('=', 2);
                 if (parts.Length == 2)
                 {
-                    // The key keeps its @ sign. Trailing semicolons are stripped from both key and
-                    // value.
-                    string key = parts[0].Replace("SET", "", StringComparison.OrdinalIgnoreCase).Trim().TrimEnd(';');
+                    // The key keeps its @ sign; only the leading SET is dropped, so a name such as
+                    // @offset stays whole. Trailing semicolons are stripped from both key and value.
+                    string key = parts[0].Substring(3).Trim().TrimEnd(';');
                     string value = parts[1].Trim().TrimEnd(';').Trim();
                     paramMap[key] = value;
                 }

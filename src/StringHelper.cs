@@ -21,8 +21,10 @@ public static class StringHelper
     public static string ToUpper(string str)
     {
         // Leading underscores are removed before the first letter is upper-cased, so "_id" becomes
-        // "Id".
+        // "Id". A word left empty, such as "_" or "", gives "".
         str = Regex.Replace(str, @"^_+", "");
+        if (str.Length == 0)
+            return str;
         str = str.Substring(0, 1).ToUpper() + str.Substring(1);
         return str.Trim();
     }

@@ -30,6 +30,8 @@ public class HelperTests : IDisposable
         Assert.Equal("IdName", StringHelper.Convertuppercase("__id name"));
         Assert.Equal("Id", StringHelper.ToUpper("_id"));
         Assert.Equal("", StringHelper.Convertuppercase("  "));
+        Assert.Equal("Order", StringHelper.Convertuppercase("_ order"));
+        Assert.Equal("", StringHelper.ToUpper(""));
     }
 
     [Fact]
